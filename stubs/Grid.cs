@@ -9,15 +9,24 @@ namespace Infragistics.Win.UltraWinGrid
 {
     public class UltraGrid : DataGridView
     {
-        /// <summary>Raised as soon as the user changes a cell, before the row is committed.</summary>
+        public UltraGrid()
+        {
+            // Rows come from the data source alone.
+            AllowUserToAddRows = false;
+        }
+
+        /// <summary>
+        /// Raised as soon as the user ticks or clears a cell, before the row is committed (Mono's
+        /// grid commits the cell only at the next mouse press).
+        /// </summary>
         public event CellEventHandler CellChange;
 
-        protected override void OnCurrentCellDirtyStateChanged(EventArgs e)
+        protected override void OnCellContentClick(DataGridViewCellEventArgs e)
         {
-            base.OnCurrentCellDirtyStateChanged(e);
-            if (IsCurrentCellDirty && CellChange != null)
+            base.OnCellContentClick(e);
+            if (e.RowIndex >= 0 && this[e.ColumnIndex, e.RowIndex] is DataGridViewCheckBoxCell && CellChange != null)
             {
-                CellChange(this, new CellEventArgs(new UltraGridCell(CurrentCell)));
+                CellChange(this, new CellEventArgs(new UltraGridCell(this[e.ColumnIndex, e.RowIndex])));
             }
         }
     }
