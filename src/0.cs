@@ -144,11 +144,12 @@ namespace UltraTimeLineWithCheckBoxes
         // any click on a checkbox in the day views gets sent here
         void Form1_DayHeaderCheck(object sender, DayHeaderCheckBoxArg e)
         {
-            // Any sender other than a CheckBox is ignored without a message.
-            var cb = sender as CheckBox;
+            // The sender is the clicked header check box element; any other sender is ignored
+            // without a message.
+            var cb = sender as Infragistics.Win.CheckBoxUIElement;
             if( cb != null )
             {
-                MessageBox.Show( string.Format("Checkbox for {0} on {1} clicked {2}", e.Owner.Key, e.Date.ToShortDateString(), cb.Name ));
+                MessageBox.Show( string.Format("Checkbox for {0} on {1} clicked {2}", e.Owner.Key, e.Date.ToShortDateString(), cb.Text ));
             }
         }
 
