@@ -81,18 +81,18 @@ namespace UltraTimeLineWithCheckBoxes
             for (int i = 0; i < ownersCount; i++)
             {
                 Infragistics.Win.UltraWinSchedule.Owner owner = ultraCalendarInfo1.Owners.Add(string.Format("Owner {0}",i));
-                CheckBox x = new CheckBox();
-                x.Name = owner.Key;
-                x.Text = string.Format("Show {0}",owner.Key);
-                x.Location = loc;
+                CheckBox showCheckBox = new CheckBox();
+                showCheckBox.Name = owner.Key;
+                showCheckBox.Text = string.Format("Show {0}",owner.Key);
+                showCheckBox.Location = loc;
                 // Stacks the check boxes 23 pixels apart, so ten owners land at y = 2, 25, ...
                 // 209.
                 loc.Offset(0,23);
-                panel1.Controls.Add(x);
+                panel1.Controls.Add(showCheckBox);
 
                 // data bind the "visible" of the owner and the checked of the checkbox
                 //
-                Binding bind = x.DataBindings.Add("Checked",owner,"Visible");
+                Binding bind = showCheckBox.DataBindings.Add("Checked",owner,"Visible");
                 // Both modes update on property change. A click shows or hides the owner at once,
                 // and a visibility change made elsewhere ticks or clears the box.
                 bind.DataSourceUpdateMode = DataSourceUpdateMode.OnPropertyChanged;
@@ -114,7 +114,7 @@ namespace UltraTimeLineWithCheckBoxes
             //
             ultraCalendarInfo1.Owners["{unassigned_owner}"].Visible = false;
 
-            ( ultraDayView1.CreationFilter as MyCreation).DayHeaderCheck += Form1_DayHeaderCheck;
+            myCreation.DayHeaderCheck += Form1_DayHeaderCheck;
 
             // we need a draw filter in order to remove the backcolor behind the checkboxes
             ultraDayView1.DrawFilter = new MyDraw();
@@ -131,9 +131,9 @@ namespace UltraTimeLineWithCheckBoxes
             grid_data.Columns.Add("Owner_name", typeof(string));
             grid_data.Columns.Add("Checked_ind", typeof(bool));
 
-            foreach (Infragistics.Win.UltraWinSchedule.Owner ownerT in ultraCalendarInfo1.Owners)
+            foreach (Infragistics.Win.UltraWinSchedule.Owner owner in ultraCalendarInfo1.Owners)
             {
-                grid_data.Rows.Add(new object[] { ownerT.Key, false });
+                grid_data.Rows.Add(new object[] { owner.Key, false });
             }
 
             return grid_data;
@@ -159,18 +159,18 @@ namespace UltraTimeLineWithCheckBoxes
             {
                 // bool.Parse accepts "True" or "False" in any case and throws FormatException on
                 // other text.
-                bool newh = bool.Parse( e.Cell.Text );
-                string OwnerKey = e.Cell.Row.Cells["Owner_name"].Text;
+                bool isChecked = bool.Parse( e.Cell.Text );
+                string ownerKey = e.Cell.Row.Cells["Owner_name"].Text;
 
-                Infragistics.Win.UltraWinSchedule.Owner owner = ultraCalendarInfo1.Owners[OwnerKey];
+                Infragistics.Win.UltraWinSchedule.Owner owner = ultraCalendarInfo1.Owners[ownerKey];
                 // Owners whose headers were never drawn have no state yet. They pick up
                 // initialData on their first draw instead.
                 if (myCreation.OwnerState.ContainsKey(owner))
                 {
                     foreach( var kv in myCreation.OwnerState[owner])
                     {
-                        kv.Value.Complete = newh;
-                        kv.Value.Draft = newh;
+                        kv.Value.Complete = isChecked;
+                        kv.Value.Draft = isChecked;
                     }
                 }
 
