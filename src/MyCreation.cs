@@ -23,7 +23,7 @@ namespace UltraTimeLineWithCheckBoxes
         /// The header area is 60 high and the day headers 40. The check boxes sit at y offset 20
         /// and are 15 high, so they end at 35, inside the day header.
         /// </summary>
-        const int DayHeaderAreHeight = 60;
+        const int DayHeaderAreaHeight = 60;
         const int DayHeaderHeight = 40;
         const string DraftCheckBoxText = "Draft";
         const string CompleteCheckBoxText = "Complete";
@@ -41,12 +41,12 @@ namespace UltraTimeLineWithCheckBoxes
         /// </summary>
         public event OnDayHeaderCheck DayHeaderCheck;
 
-        bool dayHederArea;
+        bool dayHeaderArea;
 
-        public bool DayHederArea
+        public bool DayHeaderArea
         {
-            get { return dayHederArea; }
-            set { dayHederArea = value; }
+            get { return dayHeaderArea; }
+            set { dayHeaderArea = value; }
         }
 
         // constructor
@@ -79,7 +79,7 @@ namespace UltraTimeLineWithCheckBoxes
 
                 if (all_day != null)
                 {
-                    parent.Rect = new Rectangle(parent.Rect.Location, new Size(parent.Rect.Width, DayHeaderAreHeight));
+                    parent.Rect = new Rectangle(parent.Rect.Location, new Size(parent.Rect.Width, DayHeaderAreaHeight));
 
                     foreach (DayHeaderUIElement child in parent.ChildElements.OfType<DayHeaderUIElement>())
                     {
@@ -90,7 +90,7 @@ namespace UltraTimeLineWithCheckBoxes
                         loc.Offset(0, parent.Rect.Height);
                         // For example, a header area at y 0 under a parent 500 high puts the
                         // all-day area at y 60 with height 440.
-                        Size sz = new Size(all_day.Rect.Width, all_day.Parent.Rect.Height - DayHeaderAreHeight);
+                        Size sz = new Size(all_day.Rect.Width, all_day.Parent.Rect.Height - DayHeaderAreaHeight);
                         all_day.Rect = new Rectangle(loc, sz);
 
                         // The all-day area is re-inserted as the first child.
