@@ -107,10 +107,10 @@ namespace UltraTimeLineWithCheckBoxes
             {
                 // The owner is taken from the first child of this header's parent. If that is not
                 // an OwnerHeaderUIElement, the lookups below throw NullReferenceException.
-                var dayHeaderParent = parent as DayHeaderUIElement;
+                var dayHeader = parent as DayHeaderUIElement;
 
                 // adjust the height of the day header
-                dayHeaderParent.Rect = new Rectangle(dayHeaderParent.Rect.Location, new Size(dayHeaderParent.Rect.Width, parent.Rect.Height - (dayHeaderParent.Rect.Y - parent.Rect.Y)));
+                dayHeader.Rect = new Rectangle(dayHeader.Rect.Location, new Size(dayHeader.Rect.Width, parent.Rect.Height - (dayHeader.Rect.Y - parent.Rect.Y)));
 
                 // the owner header is the first child of the day header's parent
                 var ownerHeader = parent.Parent.ChildElements[0] as OwnerHeaderUIElement;
@@ -120,24 +120,24 @@ namespace UltraTimeLineWithCheckBoxes
                 {
                     ownerState.Add(ownerHeader.Owner, new Dictionary<DateTime, OwnerState>());
                 }
-                if (!ownerState[ownerHeader.Owner].ContainsKey(dayHeaderParent.Date))
+                if (!ownerState[ownerHeader.Owner].ContainsKey(dayHeader.Date))
                 {
                     // An owner absent from initialData gets no state for the day, and the check
                     // box reads below then throw KeyNotFoundException. Every visible owner needs
                     // an initialData entry.
                     if (initialData.ContainsKey(ownerHeader.Owner))
                     {
-                        if (initialData[ownerHeader.Owner].ContainsKey(dayHeaderParent.Date))
+                        if (initialData[ownerHeader.Owner].ContainsKey(dayHeader.Date))
                         {
-                            bool isChecked = initialData[ownerHeader.Owner][dayHeaderParent.Date];
+                            bool isChecked = initialData[ownerHeader.Owner][dayHeader.Date];
                             // One stored value seeds both Draft and Complete.
-                            ownerState[ownerHeader.Owner].Add(dayHeaderParent.Date, new OwnerState(isChecked, isChecked));
+                            ownerState[ownerHeader.Owner].Add(dayHeader.Date, new OwnerState(isChecked, isChecked));
 
                         }
                         else
                         {
                             // no initial value for this date, default to unchecked
-                            ownerState[ownerHeader.Owner].Add(dayHeaderParent.Date, new OwnerState(false, false));
+                            ownerState[ownerHeader.Owner].Add(dayHeader.Date, new OwnerState(false, false));
                         }
 
                     }
@@ -145,28 +145,28 @@ namespace UltraTimeLineWithCheckBoxes
 
 
                 // add checkboxes for the date
-                var checkBoxCompleted = new CheckBoxUIElement((UIElement)dayHeaderParent);
+                var checkBoxCompleted = new CheckBoxUIElement(dayHeader);
                 // Complete spans x 20 to 100 and Draft spans 110 to 190 from the header's left
                 // edge. Headers narrower than that clip or overlap them.
-                Point loc = dayHeaderParent.Rect.Location;
+                Point loc = dayHeader.Rect.Location;
                 loc.Offset(20, 20);
                 checkBoxCompleted.Rect = new Rectangle(loc, new Size(80, 15));
                 checkBoxCompleted.Text = CompleteCheckBoxText;
-                checkBoxCompleted.CheckState = ownerState[ownerHeader.Owner][dayHeaderParent.Date].Complete ? CheckState.Checked : CheckState.Unchecked;
+                checkBoxCompleted.CheckState = ownerState[ownerHeader.Owner][dayHeader.Date].Complete ? CheckState.Checked : CheckState.Unchecked;
                 // Fresh elements are built on each creation pass, so the handler is attached to
                 // each new element.
                 checkBoxCompleted.ElementClick += CheckBox_ElementClick;
 
-                var checkBoxDrafted = new CheckBoxUIElement((UIElement)dayHeaderParent);
-                loc = dayHeaderParent.Rect.Location;
+                var checkBoxDrafted = new CheckBoxUIElement(dayHeader);
+                loc = dayHeader.Rect.Location;
                 loc.Offset(110, 20);
                 checkBoxDrafted.Rect = new Rectangle(loc, new Size(80, 15));
                 checkBoxDrafted.Text = DraftCheckBoxText;
-                checkBoxDrafted.CheckState = ownerState[ownerHeader.Owner][dayHeaderParent.Date].Draft ? CheckState.Checked : CheckState.Unchecked;
+                checkBoxDrafted.CheckState = ownerState[ownerHeader.Owner][dayHeader.Date].Draft ? CheckState.Checked : CheckState.Unchecked;
                 checkBoxDrafted.ElementClick += CheckBox_ElementClick;
 
                 // this adds the checkboxes to the header
-                ((System.Collections.ArrayList)dayHeaderParent.ChildElements).AddRange(
+                ((System.Collections.ArrayList)dayHeader.ChildElements).AddRange(
                     new object[] 
                     {
                         checkBoxDrafted, 
@@ -196,35 +196,35 @@ namespace UltraTimeLineWithCheckBoxes
         /// <param name="e"></param>
         private void CheckBox_ElementClick(object sender, UIElementEventArgs e)
         {
-            var ourSender = (CheckBoxUIElement)e.Element;
+            var checkBox = (CheckBoxUIElement)e.Element;
 
             // this checks the elements above it to determine everything it needs
-            var ownerParent = ourSender.Parent.Parent.ChildElements[0] as OwnerHeaderUIElement;
-            var dateParent = ourSender.Parent as DayHeaderUIElement;
+            var ownerHeader = checkBox.Parent.Parent.ChildElements[0] as OwnerHeaderUIElement;
+            var dayHeader = checkBox.Parent as DayHeaderUIElement;
 
             // The two boxes are told apart only by their text, so the two text constants must stay
             // distinct.
-            if (ourSender.Text == CompleteCheckBoxText)
+            if (checkBox.Text == CompleteCheckBoxText)
             {
                 // The display and the stored state are flipped together from the stored value,
                 // keeping them in step without a redraw.
-                ourSender.CheckState = ownerState[ownerParent.Owner][dateParent.Date].Complete ? CheckState.Unchecked : CheckState.Checked;
+                checkBox.CheckState = ownerState[ownerHeader.Owner][dayHeader.Date].Complete ? CheckState.Unchecked : CheckState.Checked;
 
-                ownerState[ownerParent.Owner][dateParent.Date].Complete = !ownerState[ownerParent.Owner][dateParent.Date].Complete;
+                ownerState[ownerHeader.Owner][dayHeader.Date].Complete = !ownerState[ownerHeader.Owner][dayHeader.Date].Complete;
 
             }
-            else if (ourSender.Text == DraftCheckBoxText)
+            else if (checkBox.Text == DraftCheckBoxText)
             {
-                ourSender.CheckState = ownerState[ownerParent.Owner][dateParent.Date].Draft ? CheckState.Unchecked : CheckState.Checked;
+                checkBox.CheckState = ownerState[ownerHeader.Owner][dayHeader.Date].Draft ? CheckState.Unchecked : CheckState.Checked;
 
-                ownerState[ownerParent.Owner][dateParent.Date].Draft = !ownerState[ownerParent.Owner][dateParent.Date].Draft;
+                ownerState[ownerHeader.Owner][dayHeader.Date].Draft = !ownerState[ownerHeader.Owner][dayHeader.Date].Draft;
             }
 
 
             if (DayHeaderCheck != null)
             {
                 // The element click's sender is forwarded unchanged.
-                DayHeaderCheck(sender, new DayHeaderCheckBoxArg(ownerParent.Owner, dateParent.Date));
+                DayHeaderCheck(sender, new DayHeaderCheckBoxArg(ownerHeader.Owner, dayHeader.Date));
             }
         }
     }
